@@ -66,8 +66,8 @@ public class LightTower : MonoBehaviour
         {
             lr.SetPositions(new Vector3[] { transform.position, transform.position });
         }
-        // Unlike the cannons, this destroys its own object rather than a parent.
-        if (Life <= 0) Destroy(gameObject);
+        // Like the cannons, this destroys the whole tower, its parent.
+        if (Life <= 0) Destroy(transform.parent.gameObject);
     }
 
     /// <summary>
