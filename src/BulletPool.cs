@@ -16,10 +16,10 @@ public class BulletPool : MonoBehaviour
     }
 
     /// <summary>
-    /// Reuses a hidden object made from the prefab, or copies the hidden prefab, and places it at
-    /// pos. It stays hidden until the caller has set what its script reads in OnEnable.
+    /// Reuses a hidden object made from the prefab, or copies the hidden prefab, places it at pos,
+    /// sets what its script reads in OnEnable, then activates it.
     /// </summary>
-    GameObject 取出(GameObject prefab, Vector3 pos)
+    GameObject 取出(GameObject prefab, Vector3 pos, System.Action<GameObject> set)
     {
         if (!池.ContainsKey(prefab)) 池[prefab] = new List<GameObject>();
         GameObject x = 池[prefab].Find(o => !o.activeSelf);
@@ -29,38 +29,20 @@ public class BulletPool : MonoBehaviour
             池[prefab].Add(x);
         }
         x.transform.position = pos;
-        return x;
-    }
-
-    public GameObject getBullet(Vector3 pos, Vector2 target)
-    {
-        GameObject x = 取出(子弹, pos);
-        x.GetComponent<Bullet>().目标方向 = target;
+        set(x);
         x.SetActive(true);
         return x;
     }
 
-    public GameObject getFollowBulletObj(Vector3 pos, Transform target)
-    {
-        GameObject x = 取出(跟踪子弹, pos);
-        x.GetComponent<FollowBullet>().目标方向 = target;
-        x.SetActive(true);
-        return x;
-    }
+    public GameObject getBullet(Vector3 pos, Vector2 target) =>
+        取出(子弹, pos, x => x.GetComponent<Bullet>().目标方向 = target);
 
-    public GameObject getWoodObj(Vector3 pos, Vector3 target)
-    {
-        GameObject x = 取出(木头, pos);
-        x.GetComponent<Wood>().目标方向 = target;
-        x.SetActive(true);
-        return x;
-    }
+    public GameObject getFollowBulletObj(Vector3 pos, Transform target) =>
+        取出(跟踪子弹, pos, x => x.GetComponent<FollowBullet>().目标方向 = target);
 
-    public GameObject getMonster(Vector3 pos)
-    {
-        GameObject x = 取出(怪物, pos);
-        x.GetComponent<Monster>().Reset();
-        x.SetActive(true);
-        return x;
-    }
+    public GameObject getWoodObj(Vector3 pos, Vector3 target) =>
+        取出(木头, pos, x => x.GetComponent<Wood>().目标方向 = target);
+
+    public GameObject getMonster(Vector3 pos) =>
+        取出(怪物, pos, x => x.GetComponent<Monster>().Reset());
 }
