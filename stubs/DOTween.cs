@@ -12,8 +12,7 @@ namespace DG.Tweening
         public static void DOFillAmount(this Image target, float endValue, float duration)
         {
             float from = target.fillAmount;
-            Player.tweens.Add(new Player.Tween { target = target, start = Time.time, duration = duration,
-                apply = f => target.fillAmount = f >= 1 ? endValue : from + (endValue - from) * f });
+            Player.tween(target, duration, f => target.fillAmount = f >= 1 ? endValue : from + (endValue - from) * f);
         }
 
         /// <summary>Shakes localScale by up to strength, fading out over duration, then restores
@@ -21,9 +20,8 @@ namespace DG.Tweening
         public static void DOShakeScale(this Transform target, float duration, float strength, int vibrato, float randomness)
         {
             Vector3 scale = target.localScale;
-            Player.tweens.Add(new Player.Tween { target = target, start = Time.time, duration = duration,
-                apply = f => target.localScale = f >= 1 ? scale
-                    : scale + new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f)) * (strength * (1 - f)) });
+            Player.tween(target, duration, f => target.localScale = f >= 1 ? scale
+                : scale + new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f)) * (strength * (1 - f)));
         }
     }
 }

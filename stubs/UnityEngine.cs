@@ -95,7 +95,6 @@ namespace UnityEngine
             }
             else if (this is Component c)
                 c.gameObject.components.Remove(c);
-            Player.stopRoutines();
         }
 
         /// <summary>Copies the object with its tag, active state, children and components, whose
@@ -249,7 +248,12 @@ namespace UnityEngine
         }
 
         /// <summary>Runs the coroutine at once up to its first yield.</summary>
-        public void StartCoroutine(IEnumerator routine) => Player.step(new Player.Routine { owner = this, body = routine });
+        public void StartCoroutine(IEnumerator routine)
+        {
+            var r = new Player.Routine { owner = this, body = routine };
+            Player.step(r);
+            if (!r.done) Player.routines.Add(r);
+        }
     }
 
     public class Rigidbody2D : Component
@@ -305,8 +309,8 @@ namespace UnityEngine
 
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<(Object obj, float at)> pending = new List<(Object, float)>();
-        internal static List<Tween> tweens = new List<Tween>();
-        static List<Routine> routines = new List<Routine>();
+        static List<Tween> tweens = new List<Tween>();
+        internal static List<Routine> routines = new List<Routine>();
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         static int frame;
 
@@ -351,6 +355,7 @@ namespace UnityEngine
             triggers();
             foreach (var d in pending.ToList())
                 if (Time.time >= d.at - 1e-4f) { pending.Remove(d); d.obj.destroy(); }
+            stopRoutines();
         }
 
         /// <summary>Each overlapping pair of circles on two active objects: both get
@@ -378,13 +383,17 @@ namespace UnityEngine
             touching = now;
         }
 
+        /// <summary>Calls apply with the share of duration gone, from now until it reaches 1, while
+        /// target lives.</summary>
+        internal static void tween(Object target, float duration, Action<float> apply) =>
+            tweens.Add(new Tween { target = target, start = Time.time, duration = duration, apply = apply });
+
         /// <summary>Resumes a coroutine up to its next yield.</summary>
         internal static void step(Routine r)
         {
             if (!r.owner.live || !r.body.MoveNext()) { r.done = true; routines.Remove(r); return; }
             r.frame = frame;
             r.wake = Time.time + (r.body.Current is WaitForSeconds w ? w.seconds : 0);
-            if (!routines.Contains(r)) routines.Add(r);
         }
 
         /// <summary>The coroutines of an object that is set inactive or destroyed stop.</summary>
