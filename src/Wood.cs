@@ -8,25 +8,25 @@ public class Wood : MonoBehaviour
     void OnEnable()
     {
         rb = GetComponent<Rigidbody2D>();
-        float z = Vector2.Angle(目标方向 - (Vector2)transform.position, Vector2.up); ;
+        float z = Vector2.Angle(目标方向 - (Vector2)transform.position, Vector2.up);
         if (目标方向.x > transform.position.x)
         {
             z = -z;
         }
         this.transform.eulerAngles = new Vector3(0,0,z);
-        rb.velocity = ((Vector2)目标方向-(Vector2)transform.position).normalized * speed;
+        rb.velocity = (目标方向 - (Vector2)transform.position).normalized * speed;
     }
     // Start is called before the first frame update
     void Start()
     {
         rb = GetComponent<Rigidbody2D>();
-        float z = Vector2.Angle(目标方向 - (Vector2)transform.position, Vector2.up); ;
+        float z = Vector2.Angle(目标方向 - (Vector2)transform.position, Vector2.up);
         if (目标方向.x > transform.position.x)
         {
             z = -z;
         }
         this.transform.eulerAngles = new Vector3(0,0,z);
-        rb.velocity = ((Vector2)目标方向 - (Vector2)transform.position).normalized * speed;
+        rb.velocity = (目标方向 - (Vector2)transform.position).normalized * speed;
     }
 
     // Update is called once per frame
