@@ -16,9 +16,9 @@ public class GetResource : MonoBehaviour
     /// </summary>
     private void OnTriggerStay2D(Collider2D collision)
     {
-        if (collision.tag == "树" && !chokingTrees.Contains(collision.gameObject))
+        if (collision.tag == "树" && !choppingTrees.Contains(collision.gameObject))
         {
-            chokingTrees.Add(collision.gameObject);
+            choppingTrees.Add(collision.gameObject);
             StartCoroutine(获得附近木头(collision.transform));
         }
     }
@@ -29,7 +29,7 @@ public class GetResource : MonoBehaviour
         
     }
 
-    List<GameObject> chokingTrees = new List<GameObject>();
+    List<GameObject> choppingTrees = new List<GameObject>();
 
     /// <summary>
     /// This sends a wood object from the tree toward this object every 0.5 seconds and never ends
